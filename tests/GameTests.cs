@@ -133,10 +133,10 @@ public class GameTests
         var citizen = Get<Wave>("Citizen");
         var waypoint = citizen.waypoint;
         Assert.Equal(0, waypoint.y);
-        citizen.transform.position = new Vector3(500, 0, 500);
+        citizen.transform.position = new Vector3(2000, 0, 0); // beyond every waypoint and body
         float distance = Vector3.Distance(citizen.transform.position, waypoint);
         Run(1);
-        Assert.Equal(distance - 4f / 60, Vector3.Distance(citizen.transform.position, waypoint), 2);
+        Assert.Equal(distance - 4f / 60, Vector3.Distance(citizen.transform.position, waypoint), 2e-3f);
         Run(597);
         Assert.Equal(waypoint, citizen.waypoint);
         Run(1);
