@@ -31,11 +31,7 @@ public static class Game
         bouncer.AddComponent<SphereCollider>().radius = 1;
         bouncer.AddComponent<Bouncer>().bouncerText = Label("BouncerText", "");
 
-        var zone = Place("MusicZone", 0, 25);
-        var trigger = zone.AddComponent<SphereCollider>();
-        trigger.radius = 3;
-        trigger.isTrigger = true;
-        var music = zone.AddComponent<MusicSwap>();
+        var music = Trigger("MusicZone", 0, 25, 3).AddComponent<MusicSwap>();
         music.mainsong = new GameObject("mainsong").AddComponent<AudioSource>();
         music.remix = new GameObject("remix").AddComponent<AudioSource>();
 
@@ -46,9 +42,7 @@ public static class Game
         winscreen.AddComponent<Text>().text = "You win";
         mayor.Winscreen = winscreen;
 
-        var wall = Place("invisiblewall", 0, -40).AddComponent<SphereCollider>();
-        wall.radius = 5;
-        wall.isTrigger = true;
+        Trigger("invisiblewall", 0, -40, 5);
 
         // Made last, so that the manager clamps the points of this frame's waves before the label shows them.
         new GameObject("GameManager").AddComponent<GameManager>();
@@ -69,6 +63,15 @@ public static class Game
         body.AddComponent<Animator>();
         body.AddComponent<SphereCollider>().radius = 1;
         return body;
+    }
+
+    static GameObject Trigger(string name, float x, float z, float radius)
+    {
+        var trigger = Place(name, x, z);
+        var collider = trigger.AddComponent<SphereCollider>();
+        collider.radius = radius;
+        collider.isTrigger = true;
+        return trigger;
     }
 
     static Text Label(string name, string text)

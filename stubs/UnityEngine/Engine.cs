@@ -17,7 +17,7 @@ namespace UnityEngine
             var copy = new GameObject(original.name + "(Clone)");
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            foreach (var component in original.components.Skip(1))
+            foreach (var component in original.components.Where(c => c != original.transform))
             {
                 var clone = (Component)component.MemberwiseClone();
                 clone.gameObject = copy;

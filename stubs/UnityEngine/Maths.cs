@@ -40,12 +40,14 @@ namespace UnityEngine
         {
             float from = current.N.Length(), to = target.N.Length();
             if (from == 0 || to == 0) return MoveTowards(current, target, maxMagnitudeDelta);
-            var direction = target.N / to;
-            float angle = MathF.Acos(Math.Clamp(Numerics.Vector3.Dot(current.N / from, direction), -1, 1));
-            var axis = Numerics.Vector3.Cross(current.N, target.N);
+            Numerics.Vector3 start = current.N / from, direction = target.N / to;
+            float angle = MathF.Acos(Math.Clamp(Numerics.Vector3.Dot(start, direction), -1, 1));
             if (angle > maxRadiansDelta)
-                direction = axis == Numerics.Vector3.Zero ? current.N / from
-                    : Numerics.Vector3.Transform(current.N / from, Numerics.Quaternion.CreateFromAxisAngle(Numerics.Vector3.Normalize(axis), maxRadiansDelta));
+            {
+                var axis = Numerics.Vector3.Cross(start, direction);
+                direction = axis == Numerics.Vector3.Zero ? start
+                    : Numerics.Vector3.Transform(start, Numerics.Quaternion.CreateFromAxisAngle(Numerics.Vector3.Normalize(axis), maxRadiansDelta));
+            }
             float length = from + Math.Clamp(to - from, -maxMagnitudeDelta, maxMagnitudeDelta);
             return new(direction * length);
         }
