@@ -47,8 +47,9 @@ public class Mayor : MonoBehaviour
         {
             Instantiate(Winscreen, new Vector3(0, 0, 0), Quaternion.identity);
             win = false;
-            // Setting this to 1 with win cleared keeps the screen from being spawned again.
-            wintimer = 1;
+            // An endless timer never drops below zero again, so a later wave can't spawn the
+            // screen again.
+            wintimer = float.PositiveInfinity;
         }
         timerr--;
         // With speed forced to zero, step is zero, so the mayor neither moves nor turns toward the

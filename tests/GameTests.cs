@@ -186,6 +186,8 @@ public class GameTests
         Assert.Null(GameObject.Find("Winscreen(Clone)"));
         Run(2);
         Assert.Equal("You win", Get<Text>("Winscreen(Clone)").text);
+        Run(1, KeyCode.Space);
+        Assert.Equal(3, Manager.points);
         Run(60);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<Text>(), t => t.text == "You win");
         Assert.Equal(new Vector3(0, 0, 35), GameObject.Find("Mayor").transform.position);
