@@ -23,8 +23,8 @@ public class Mayor : MonoBehaviour
     public Text valueText;
     GameObject player;
     private float busytimer = 80;
-    private float timerr = 600;
-    bool ihatethatihavetodothis = false;
+    private float waypointTimer = 600;
+    bool hitWall = false;
     bool win = false;
     public float wintimer = 160;
 
@@ -51,7 +51,7 @@ public class Mayor : MonoBehaviour
             // screen again.
             wintimer = float.PositiveInfinity;
         }
-        timerr--;
+        waypointTimer--;
         // With speed forced to zero, step is zero, so the mayor neither moves nor turns toward the
         // waypoint or the player.
         speed = 0;
@@ -63,10 +63,10 @@ public class Mayor : MonoBehaviour
         Vector3 newDir2 = Vector3.RotateTowards(transform.forward, targetDir, step, 0.0f);
 
         // Picks a new waypoint every 600 frames even if the current one was never reached.
-        if (timerr <= 0)
+        if (waypointTimer <= 0)
         {
             doneWalking = true;
-            timerr = 600;
+            waypointTimer = 600;
         }
 
         if ((doneWalking == true))
@@ -76,11 +76,11 @@ public class Mayor : MonoBehaviour
             waypoint.y = transform.position.y;
             doneWalking = false;
             oob = false;
-            if (ihatethatihavetodothis)
+            if (hitWall)
             {
                 // After hitting an invisible wall, the next target is moved to x = 90.
                 waypoint.x = 90;
-                ihatethatihavetodothis = false;
+                hitWall = false;
             }
         }
         else
@@ -189,7 +189,7 @@ public class Mayor : MonoBehaviour
         {
             // Pushes the mayor 5 units sideways, away from the wall, before it turns around.
             transform.position += transform.right * 5;
-            ihatethatihavetodothis = true;
+            hitWall = true;
         }
     }
 }

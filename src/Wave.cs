@@ -23,8 +23,8 @@ public class Wave : MonoBehaviour
     GameObject player;
 
     float busytimer = 40;
-    private float timerr = 600;
-    private bool ihatethatihavetodothis = false;
+    private float waypointTimer = 600;
+    private bool hitWall = false;
     void Start()
     {
         anim = GetComponent<Animator>();
@@ -33,7 +33,7 @@ public class Wave : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        timerr--;
+        waypointTimer--;
         speed = 4;
         anim.SetBool("waving", busy);
         player = GameObject.Find("tempChar");
@@ -43,9 +43,9 @@ public class Wave : MonoBehaviour
 
         var targetRotation = waypoint - transform.position;
         var rot = Vector3.RotateTowards(transform.forward, targetRotation, step, 0);
-        // timerr counts Update calls, not seconds, so after 600 frames a new waypoint is picked
-        // even if the current one was never reached.
-        if (timerr <= 0) { doneWalking = true; timerr = 600; }
+        // waypointTimer counts Update calls, not seconds, so after 600 frames a new waypoint is
+        // picked even if the current one was never reached.
+        if (waypointTimer <= 0) { doneWalking = true; waypointTimer = 600; }
         if (doneWalking)
         {
             waypoint = Random.insideUnitSphere * 1000;
@@ -55,7 +55,7 @@ public class Wave : MonoBehaviour
             doneWalking = false;
             oob = false;
             // After an invisiblewall trigger, the next waypoint's x is forced to 90.
-            if (ihatethatihavetodothis) { waypoint.x = 90; ihatethatihavetodothis = false; }
+            if (hitWall) { waypoint.x = 90; hitWall = false; }
 
         }
         else
@@ -156,7 +156,7 @@ public class Wave : MonoBehaviour
 		if(col.gameObject.name == ("invisiblewall" )|| (col.gameObject.name =="invisiblewall") ){
 			// Moves 5 units along the local right axis.
 			transform.position += transform.right * 5;
-			ihatethatihavetodothis = true;
+			hitWall = true;
 		}
 	}
 
