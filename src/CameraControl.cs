@@ -40,8 +40,8 @@ public class CameraControl : MonoBehaviour
         if(change == true)
         {
             var targetDir = cameraStart - transform.position;
-            Vector3 newDir2 = Vector3.RotateTowards(transform.forward, targetDir, step, 0.0f);
-            transform.rotation = Quaternion.LookRotation(newDir2);
+            Vector3 newDir = Vector3.RotateTowards(transform.forward, targetDir, step, 0.0f);
+            transform.rotation = Quaternion.LookRotation(newDir);
         }
 
         if(Input.GetKey("a"))
@@ -70,32 +70,32 @@ public class CameraControl : MonoBehaviour
         {
             changePos = true;
             var targetDir = cameraStart - transform.position;
-            Vector3 newDir2 = Vector3.RotateTowards(transform.forward, targetDir, step, 0.0f);
-            transform.rotation = Quaternion.LookRotation(newDir2);
+            Vector3 newDir = Vector3.RotateTowards(transform.forward, targetDir, step, 0.0f);
+            transform.rotation = Quaternion.LookRotation(newDir);
             change = true;
         }
         if (Input.GetKey(KeyCode.RightArrow))
         {
             changePos = true;
             var targetDir = cameraStart - transform.position;
-            Vector3 newDir2 = Vector3.RotateTowards(transform.forward, targetDir, step, 0.0f);
-            transform.rotation = Quaternion.LookRotation(newDir2);
+            Vector3 newDir = Vector3.RotateTowards(transform.forward, targetDir, step, 0.0f);
+            transform.rotation = Quaternion.LookRotation(newDir);
             change = true;
         }
         if (Input.GetKey(KeyCode.LeftArrow))
         {
             changePos = true;
             var targetDir = cameraStart - transform.position;
-            Vector3 newDir2 = Vector3.RotateTowards(transform.forward, targetDir, step, 0.0f);
-            transform.rotation = Quaternion.LookRotation(newDir2);
+            Vector3 newDir = Vector3.RotateTowards(transform.forward, targetDir, step, 0.0f);
+            transform.rotation = Quaternion.LookRotation(newDir);
             change = true;
         }
         if (Input.GetKey(KeyCode.DownArrow))
         {
             changePos = true;
             var targetDir = cameraStart - transform.position;
-            Vector3 newDir2 = Vector3.RotateTowards(transform.forward, targetDir, step, 0.0f);
-            transform.rotation = Quaternion.LookRotation(newDir2);
+            Vector3 newDir = Vector3.RotateTowards(transform.forward, targetDir, step, 0.0f);
+            transform.rotation = Quaternion.LookRotation(newDir);
             change = true;
         }
         // Clears any roll that the turns add up to, so the horizon stays level.

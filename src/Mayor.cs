@@ -60,7 +60,7 @@ public class Mayor : MonoBehaviour
 
         float step = speed * Time.deltaTime;
         var targetDir = waypoint - transform.position;
-        Vector3 newDir2 = Vector3.RotateTowards(transform.forward, targetDir, step, 0.0f);
+        Vector3 newDir = Vector3.RotateTowards(transform.forward, targetDir, step, 0.0f);
 
         // Picks a new waypoint every 600 frames even if the current one was never reached.
         if (waypointTimer <= 0)
@@ -94,7 +94,7 @@ public class Mayor : MonoBehaviour
                 if (!busy)
                 {
                     transform.position = Vector3.MoveTowards(transform.position, waypoint, step);
-                    transform.rotation = Quaternion.LookRotation(newDir2);
+                    transform.rotation = Quaternion.LookRotation(newDir);
                     // Exact float comparison; this counts as arrival only when MoveTowards lands
                     // exactly on the target.
                     if (transform.position.x == waypoint.x)
@@ -156,10 +156,10 @@ public class Mayor : MonoBehaviour
 
         if (busy == true)
         {
-            var targetDir3 = GameObject.Find("tempChar").GetComponent<Transform>().position - transform.position;
-            Vector3 newDir4 = Vector3.RotateTowards(transform.forward, targetDir3, step, 0.0f);
+            var playerDir = GameObject.Find("tempChar").GetComponent<Transform>().position - transform.position;
+            Vector3 newPlayerDir = Vector3.RotateTowards(transform.forward, playerDir, step, 0.0f);
 
-            transform.rotation = Quaternion.LookRotation(newDir4);
+            transform.rotation = Quaternion.LookRotation(newPlayerDir);
             // The mayor stays busy waving for 80 frames, and does not walk during that time.
             busytimer--;
         }

@@ -41,8 +41,8 @@ public class Wave : MonoBehaviour
 
 
 
-        var targetRotation = waypoint - transform.position;
-        var rot = Vector3.RotateTowards(transform.forward, targetRotation, step, 0);
+        var targetDir = waypoint - transform.position;
+        var newDir = Vector3.RotateTowards(transform.forward, targetDir, step, 0);
         // waypointTimer counts Update calls, not seconds, so after 600 frames a new waypoint is
         // picked even if the current one was never reached.
         if (waypointTimer <= 0) { doneWalking = true; waypointTimer = 600; }
@@ -69,7 +69,7 @@ public class Wave : MonoBehaviour
                 if (busy == false)
                 {
                     transform.position = Vector3.MoveTowards(transform.position, waypoint, step);
-                    transform.rotation = Quaternion.LookRotation(rot);
+                    transform.rotation = Quaternion.LookRotation(newDir);
                     // Exact equality works because MoveTowards returns the target itself once it
                     // is within one step.
                     if (transform.position.x == waypoint.x && transform.position.z == waypoint.z) { doneWalking = true; }
@@ -131,9 +131,9 @@ public class Wave : MonoBehaviour
 
         if (busy == true)
         {
-            var targetRotation2 = GameObject.Find("tempChar").GetComponent<Transform>().position - transform.position;
-            var rot2 = Vector3.RotateTowards(transform.forward, targetRotation2, step, 0);
-            transform.rotation = Quaternion.LookRotation(rot2);
+            var playerDir = GameObject.Find("tempChar").GetComponent<Transform>().position - transform.position;
+            var newPlayerDir = Vector3.RotateTowards(transform.forward, playerDir, step, 0);
+            transform.rotation = Quaternion.LookRotation(newPlayerDir);
             busytimer--;
         }
 
