@@ -69,7 +69,7 @@ public class Mayor : MonoBehaviour
             waypointTimer = 600;
         }
 
-        if ((doneWalking == true))
+        if (doneWalking == true)
         {
             // The random target lies within 1000 units horizontally, at the mayor's own height.
             waypoint = Random.insideUnitSphere * 1000;
@@ -185,7 +185,7 @@ public class Mayor : MonoBehaviour
     {
         oob = true;
         doneWalking = true;
-        if(col.gameObject.name == "invisiblewall" || col.gameObject.name == "invisiblewall")
+        if(col.gameObject.name == "invisiblewall")
         {
             // Pushes the mayor 5 units sideways, away from the wall, before it turns around.
             transform.position += transform.right * 5;

@@ -153,7 +153,7 @@ public class Wave : MonoBehaviour
 	{
         oob = true;
 		doneWalking = true;
-		if(col.gameObject.name == ("invisiblewall" )|| (col.gameObject.name =="invisiblewall") ){
+		if(col.gameObject.name == "invisiblewall"){
 			// Moves 5 units along the local right axis.
 			transform.position += transform.right * 5;
 			hitWall = true;
